@@ -122,7 +122,7 @@ public class Character : MonoBehaviour {
 	{
 		if (!dead) {
 
-            if (game.CurrentGameState == Game.GameState.PLAYING) {
+            if (game.CurrentGameState == GameState.game) {
 				if (Input.anyKeyDown == true && isJumping == false) {
 					Jump ();
 				}

@@ -301,6 +301,19 @@ public class PersistentDataPrefs : IPersistentData {
         return PlayerPrefs.HasKey(a);
     }
 
+    public bool AddAchievement(string a) {
+        if (!HasAchievement(a)) {
+            PlayerPrefs.SetInt(a, 1);
+            return true;
+        }
+
+        return false;
+    }
+
+    public bool HasAchievement(string a) {
+        return PlayerPrefs.HasKey(a);
+    }
+
     public void SetValue(string key, int value) {
         PlayerPrefs.SetInt(key, value);
     }

@@ -29,4 +29,3 @@ public interface IPersistentData
     string ToString();
 }
 
-public enum GameState { game,menu};
