@@ -89,12 +89,12 @@ public class Host
         return Screen();
     }
 
-    // A swipe over five frames, through the menu's drag handlers (and the store's carousel when it shows).
+    // A swipe over five frames, through the store's carousel when it shows, else the menu's drag handlers.
     static void Drag(Vector2 total)
     {
         var data = new PointerEventData { delta = total * 0.2f };
-        var drag = Find<MenuDrag>();
         var snap = Find<Snap>();
+        var drag = snap ? null : Find<MenuDrag>();
         drag?.OnBeginDrag(data);
         snap?.OnBeginDrag(data);
         for (int i = 0; i < 5; i++)

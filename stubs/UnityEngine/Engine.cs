@@ -247,7 +247,7 @@ namespace UnityEngine
         public GameObject() : this("New Game Object") { }
 
         internal GameObject Root => transform.parent == null ? this : transform.parent.gameObject.Root;
-        public bool activeInHierarchy => !destroyed && activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        internal bool activeInHierarchy => !destroyed && activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         internal List<Behaviour> Behaviours() => components.OfType<Behaviour>().ToList();
 
         internal void Attach(Component c)
@@ -331,7 +331,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag => gameObject.tag;
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
@@ -379,7 +378,7 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) { Engine.routines.RemoveAll(r => r.body == routine); }
     }
 
-    public enum Space { World, Self }
+    public enum Space { Self }
 
     public class Transform : Component
     {

@@ -91,7 +91,6 @@ namespace UnityEngine
             return new Color(f(5), f(3), f(1));
         }
 
-        public override string ToString() => $"RGBA({r:0.00}, {g:0.00}, {b:0.00}, {a:0.00})";
     }
 
     public static class Mathf
@@ -104,7 +103,6 @@ namespace UnityEngine
         public static float Pow(float f, float p) => MathF.Pow(f, p);
         public static float Min(float a, float b) => Math.Min(a, b);
         public static int Min(int a, int b) => Math.Min(a, b);
-        public static float Max(float a, float b) => Math.Max(a, b);
         public static int Max(int a, int b) => Math.Max(a, b);
         public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
         public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
@@ -148,22 +146,14 @@ namespace UnityEngine
         public static float value => (float)random.NextDouble();
     }
 
-    public struct Keyframe
-    {
-        public float time, value;
-        public Keyframe(float time, float value) { this.time = time; this.value = value; }
-    }
-
     public class AnimationCurve
     {
-        List<Keyframe> keys = new List<Keyframe>();
-        public AnimationCurve(params Keyframe[] keys) { foreach (var k in keys) AddKey(k.time, k.value); }
+        List<(float time, float value)> keys = new List<(float time, float value)>();
 
-        public int AddKey(float time, float value)
+        public void AddKey(float time, float value)
         {
-            keys.Add(new Keyframe(time, value));
+            keys.Add((time, value));
             keys.Sort((a, b) => a.time.CompareTo(b.time));
-            return keys.FindIndex(k => k.time == time);
         }
 
         // Straight lines between the keys; the end values hold outside them.

@@ -72,7 +72,7 @@ namespace UnityEngine
     [Flags]
     public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotation = 112 }
 
-    public enum ForceMode { Force, VelocityChange }
+    public enum ForceMode { VelocityChange }
 
     public class Rigidbody : Component
     {
@@ -122,15 +122,15 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public Material sharedMaterial = new Material();
+        Material shared = new Material();
 
         // Like Unity, the first use gives this renderer a material of its own.
         public Material material
         {
             get
             {
-                if (sharedMaterial.owner != this) { sharedMaterial = sharedMaterial.Copy(); sharedMaterial.owner = this; }
-                return sharedMaterial;
+                if (shared.owner != this) { shared = shared.Copy(); shared.owner = this; }
+                return shared;
             }
         }
     }
@@ -158,8 +158,7 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float time;
-        public bool isPlaying;
-        public void Play() { isPlaying = true; }
+        public void Play() { }
         public void PlayOneShot(AudioClip clip) { Console.WriteLine("sound: " + clip.name); }
     }
 
