@@ -21,9 +21,9 @@ public class Host
         Frame();
     }
 
-    public static void Frame()
+    public static void Frame(Action events = null)
     {
-        Engine.Step(FrameTime);
+        Engine.Step(FrameTime, events);
         Input.anyKeyDown = Input.mouseDown = Input.mouseUp = false;
         Input.keyUp = KeyCode.None;
         if (Input.mouseHeld) { Input.mouseHeld = false; Input.mouseUp = true; }
@@ -75,13 +75,11 @@ public class Host
             case "press" when words.Length == 3 && words[1] == "character":
                 var preview = GameObject.Find("Character" + words[2]);
                 if (preview == null) return "character " + words[2] + " is not on screen\n";
-                preview.GetComponent<CharacterPicker>().CharacterClicked();
-                Frame();
+                Frame(preview.GetComponent<CharacterPicker>().CharacterClicked);
                 break;
             case "press" when words.Length == 2 && buttons.ContainsKey(words[1]):
                 if (GameObject.Find(buttons[words[1]].shows) == null) return "button " + words[1] + " is not on screen\n";
-                buttons[words[1]].click();
-                Frame();
+                Frame(buttons[words[1]].click);
                 break;
             default:
                 return "unknown command: " + line.Trim() + "\n";
@@ -95,17 +93,14 @@ public class Host
         var data = new PointerEventData { delta = total * 0.2f };
         var snap = Find<Snap>();
         var drag = snap ? null : Find<MenuDrag>();
-        drag?.OnBeginDrag(data);
-        snap?.OnBeginDrag(data);
         for (int i = 0; i < 5; i++)
-        {
-            drag?.OnDrag(data);
-            if (snap) snap.scrollRect.content.anchoredPosition += new Vector2(data.delta.x, 0);
-            Frame();
-        }
-        drag?.OnEndDrag(data);
-        snap?.OnEndDrag(data);
-        Frame();
+            Frame(() =>
+            {
+                if (i == 0) { drag?.OnBeginDrag(data); snap?.OnBeginDrag(data); }
+                drag?.OnDrag(data);
+                if (snap) snap.scrollRect.content.anchoredPosition += new Vector2(data.delta.x, 0);
+            });
+        Frame(() => { drag?.OnEndDrag(data); snap?.OnEndDrag(data); });
     }
 
     static readonly string[] panels = { "MenuButtons", "GameCanvas", "Retry", "Store", "RequirementWindow", "NewAchievement" };

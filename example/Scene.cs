@@ -145,6 +145,7 @@ public static class Scene
             buy.achievedColor = new Color(0.2f, 0.9f, 0.3f);
         }
         selector.reqWindow = Make("RequirementWindow", characterPage);
+        selector.reqWindow.SetActive(false);
         selector.reqWindow.AddComponent<RequirementWindow>().progress = Label("Requirement", selector.reqWindow);
 
         menu.storeView = Make("Store", menuObject);

@@ -121,8 +121,9 @@ public class JobTests
         string screen = host.Run("press skip");
         Assert.True(oldGame == null);
         Assert.Contains("HighScore \"100\"", screen);
-        Assert.Contains("shows: MenuButtons", screen);
+        Assert.Contains("shows: MenuButtons, NewAchievement\n", screen);
         string saved = File.ReadAllText(Play.PrefsFile);
+        Assert.Contains("shows: GameCanvas", host.Run("press start"));
         host = Play.Start(saved);
         Assert.Equal(100, GameData.Statistics.HighScore);
         Assert.Equal(4, GameData.Statistics.TimesPlayed);

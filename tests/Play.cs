@@ -17,6 +17,7 @@ static class Play
         PrefsFile = Path.GetTempFileName();
         File.WriteAllText(PrefsFile, prefs.Replace(' ', '\n'));
         Environment.SetEnvironmentVariable("PLAYERPREFS", PrefsFile);
+        Console.SetOut(TextWriter.Null);
         Engine.Reset();
         GameData.Persistent = new PersistentDataPrefs();
         GameData.Statistics = new GameStatistics(GameData.Persistent);

@@ -47,7 +47,8 @@ namespace UnityEngine
             return true;
         }
 
-        public static void Step(float deltaTime)
+        // One frame. The host's input events (button clicks) come after Start, as Unity's event system's do.
+        public static void Step(float deltaTime, Action events = null)
         {
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
@@ -55,6 +56,7 @@ namespace UnityEngine
             foreach (var go in Live())
                 foreach (var b in go.Behaviours())
                     if (!b.started && b.awoken && b.enabled && go.activeInHierarchy) { b.started = true; Call(b, "Start"); }
+            events?.Invoke();
             foreach (string message in new[] { "Update", "FixedUpdate" })
                 foreach (var go in Live())
                     foreach (var b in go.Behaviours())
