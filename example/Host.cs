@@ -87,19 +87,23 @@ public class Host
         return Screen();
     }
 
-    // A swipe over five frames, through the store's carousel when it shows, else the menu's drag handlers.
+    // A swipe over five frames with the mouse held, through the store's carousel when it shows, else the menu's drag handlers.
     static void Drag(Vector2 total)
     {
         var data = new PointerEventData { delta = total * 0.2f };
         var snap = Find<Snap>();
         var drag = snap ? null : Find<MenuDrag>();
         for (int i = 0; i < 5; i++)
+        {
+            Input.mouseHeld = true;
+            Input.mouseDown = Input.anyKeyDown = i == 0;
             Frame(() =>
             {
                 if (i == 0) { drag?.OnBeginDrag(data); snap?.OnBeginDrag(data); }
                 drag?.OnDrag(data);
                 if (snap) snap.scrollRect.content.anchoredPosition += new Vector2(data.delta.x, 0);
             });
+        }
         Frame(() => { drag?.OnEndDrag(data); snap?.OnEndDrag(data); });
     }
 
