@@ -36,6 +36,14 @@ namespace UnityEngine
 
         internal static IEnumerable<GameObject> Live() => objects.Where(o => o.activeInHierarchy && !o.Root.prefab).ToList();
 
+        // Awake, then OnEnable where the behaviour is enabled on an active object.
+        internal static void Awaken(Behaviour b)
+        {
+            b.awoken = true;
+            Call(b, "Awake");
+            if (b.enabled && b.gameObject.activeInHierarchy) Call(b, "OnEnable");
+        }
+
         internal static bool Call(Component c, string message)
         {
             var key = (c.GetType(), message);
@@ -81,7 +89,7 @@ namespace UnityEngine
             foreach (var go in objects.Skip(first).ToList())
                 if (go.activeInHierarchy && !go.Root.prefab)
                     foreach (var b in go.Behaviours())
-                        if (!b.awoken) { b.awoken = true; Call(b, "Awake"); if (b.enabled && go.activeInHierarchy) Call(b, "OnEnable"); }
+                        if (!b.awoken) Awaken(b);
             SceneManager.RaiseLoaded(new Scene { name = name });
         }
 
@@ -262,12 +270,7 @@ namespace UnityEngine
         {
             var c = new T();
             Attach(c);
-            if (c is Behaviour b && activeInHierarchy && !Engine.building && !Root.prefab)
-            {
-                b.awoken = true;
-                Engine.Call(b, "Awake");
-                if (b.enabled) Engine.Call(b, "OnEnable");
-            }
+            if (c is Behaviour b && activeInHierarchy && !Engine.building && !Root.prefab) Engine.Awaken(b);
             return c;
         }
 
@@ -406,7 +409,7 @@ namespace UnityEngine
             if (worldPositionStays) { position = pos; rotation = rot; }
         }
 
-        Vector3 lossyScale => parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale);
+        internal Vector3 lossyScale => parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale);
 
         public Vector3 position
         {

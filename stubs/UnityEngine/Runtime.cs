@@ -62,9 +62,7 @@ namespace UnityEngine
 
         static bool Overlaps(BoxCollider c, Vector3 center, Vector3 half)
         {
-            Vector3 scale = c.transform.localScale;
-            for (var t = c.transform.parent; t != null; t = t.parent) scale = Vector3.Scale(scale, t.localScale);
-            Vector3 d = c.transform.position - center, h = Vector3.Scale(c.size, scale) / 2;
+            Vector3 d = c.transform.position - center, h = Vector3.Scale(c.size, c.transform.lossyScale) / 2;
             return Mathf.Abs(d.x) < h.x + half.x && Mathf.Abs(d.y) < h.y + half.y && Mathf.Abs(d.z) < h.z + half.z;
         }
     }

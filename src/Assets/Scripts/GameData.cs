@@ -302,16 +302,11 @@ public class PersistentDataPrefs : IPersistentData {
     }
 
     public bool AddAchievement(string a) {
-        if (!HasAchievement(a)) {
-            PlayerPrefs.SetInt(a, 1);
-            return true;
-        }
-
-        return false;
+        return ObtainItem(a);
     }
 
     public bool HasAchievement(string a) {
-        return PlayerPrefs.HasKey(a);
+        return HasItem(a);
     }
 
     public void SetValue(string key, int value) {
