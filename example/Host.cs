@@ -55,9 +55,10 @@ public class Host
         string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return Screen();
         float Number(int i) => float.Parse(words[i], CultureInfo.InvariantCulture);
+        bool Numbers(int count) => words.Length == count + 1 && words.Skip(1).All(word => float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out _));
         switch (words[0])
         {
-            case "wait" when words.Length == 2:
+            case "wait" when Numbers(1):
                 Wait(Number(1));
                 break;
             case "tap":
@@ -69,7 +70,7 @@ public class Host
                 Input.keyUp = KeyCode.Escape;
                 Frame();
                 break;
-            case "drag" when words.Length == 3:
+            case "drag" when Numbers(2):
                 Drag(new Vector2(Number(1), Number(2)));
                 break;
             case "press" when words.Length == 3 && words[1] == "character":
