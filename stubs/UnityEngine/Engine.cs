@@ -298,10 +298,8 @@ namespace UnityEngine
         internal void Activate()
         {
             foreach (var b in Behaviours())
-            {
-                if (!b.awoken) { b.awoken = true; Engine.Call(b, "Awake"); }
-                if (b.enabled && activeInHierarchy) Engine.Call(b, "OnEnable");
-            }
+                if (!b.awoken) Engine.Awaken(b);
+                else if (b.enabled && activeInHierarchy) Engine.Call(b, "OnEnable");
             foreach (Transform child in transform.children.ToList())
                 if (child.gameObject.activeSelf) child.gameObject.Activate();
         }
