@@ -23,6 +23,11 @@ public class JobTests
         Assert.Equal("Idle", GameObject.FindWithTag("Player").GetComponent<Animator>().state);
         Assert.Contains("box in flight", host.Run("wait 1"));
         Assert.Equal(new Vector3(0, -0.65f, 0), GameObject.Find("StartCube").transform.position);
+        Engine.AddScene(Scene.Name, () => { Scene.Build(); GameObject.Find("MusicHandler").SetActive(false); });
+        UnityEngine.SceneManagement.SceneManager.LoadScene(Scene.Name);
+        Host.Wait(0.1f);
+        Host.Frame(Play.Find<MenuController>().StartGame);
+        Assert.Equal(GameState.game, Play.Find<Game>().CurrentGameState);
     }
 
     [Fact]
@@ -100,6 +105,7 @@ public class JobTests
         Assert.Contains("ad: rewardedVideo", output);
         Assert.Contains("Countdown \"3\"", output);
         Assert.Contains("player: height 2.60", output);
+        Assert.True(GameObject.FindWithTag("Player").GetComponent<Animator>().enabled);
         Assert.DoesNotContain("box in flight", output);
         Assert.Equal(1, GameData.Statistics.TimesWatchedAd);
         Assert.Contains("Countdown \"GO\"", host.Run("wait 1.4"));

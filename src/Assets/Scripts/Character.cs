@@ -247,6 +247,7 @@ public class Character : MonoBehaviour {
     }
 
 	public void Reset(Vector3 pos) {
+		anims.enabled = true;
 		deadTimer = 0;
 		isJumping = false;
 		dead = false;

@@ -106,7 +106,8 @@ public class MenuController : MonoBehaviour {
 
         hsStart = Time.time;
         GameObject.FindGameObjectWithTag("Player").SendMessage("StartGame");
-        music.StartGame();
+        if (music)
+            music.StartGame();
         newAchievement.SetActive(false);
     }
 
