@@ -41,7 +41,7 @@ public class CharacterLook : MonoBehaviour {
                 }
             }
 		}
-        GameObject carrot = (transform.Find("char64")).gameObject.GetComponentInChildren<MeshRenderer>().gameObject;
-        carrot.GetComponent<Renderer>().material.SetTexture("_MainTex", Resources.Load<Texture> ("Textures/" + characterSkin));
+        GameObject mesh = transform.Find("char64").gameObject.GetComponentInChildren<MeshRenderer>().gameObject;
+        mesh.GetComponent<Renderer>().material.SetTexture("_MainTex", Resources.Load<Texture> ("Textures/" + characterSkin));
 	}
 }

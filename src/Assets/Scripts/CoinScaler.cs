@@ -12,8 +12,8 @@ public class CoinScaler : MonoBehaviour {
 	void Update () {
 		if (m_hide) {
 			hideTime += Time.deltaTime;
-			float divVariable = curve.Evaluate(hideTime);
-			transform.localScale = new Vector3(divVariable,divVariable,divVariable);
+			float scale = curve.Evaluate(hideTime);
+			transform.localScale = new Vector3(scale,scale,scale);
 		}
 	}
 

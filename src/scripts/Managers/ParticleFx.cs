@@ -24,22 +24,22 @@ public class ParticleFx : MonoBehaviour {
 			float angle = 1.0f / 4 * i;
 			Vector3 pos = new Vector3(Mathf.Cos(2 * Mathf.PI * angle), 0, -Mathf.Sin(2 * Mathf.PI * angle));
 			float rot = angle * 360;
-			GameObject borra = Instantiate(particlePrefabSmall, pos, Quaternion.AngleAxis(rot, Vector3.up) * particleRotation);
-			borra.transform.SetParent(this.gameObject.transform, false);
+			GameObject smallParticle = Instantiate(particlePrefabSmall, pos, Quaternion.AngleAxis(rot, Vector3.up) * particleRotation);
+			smallParticle.transform.SetParent(this.gameObject.transform, false);
 
 		}
 
 		// Add the medium particle burst
 		if (winType == WinType.Medium || winType == WinType.Big) {
-			GameObject borra3 = Instantiate(particlePrefabMedium, Vector3.zero, particleRotation);
-			borra3.transform.SetParent(this.gameObject.transform, false);
+			GameObject mediumParticle = Instantiate(particlePrefabMedium, Vector3.zero, particleRotation);
+			mediumParticle.transform.SetParent(this.gameObject.transform, false);
 		}
 
 		// Add the large particle burst
 		if (winType == WinType.Big) {
-			GameObject borra2 = Instantiate(particleBigSquare, Vector3.zero, particleRotation);
-			borra2.transform.SetParent(this.gameObject.transform, false);
-			borra2.transform.localScale = new Vector3(0.035f, 0.035f, 0.035f);
+			GameObject bigParticle = Instantiate(particleBigSquare, Vector3.zero, particleRotation);
+			bigParticle.transform.SetParent(this.gameObject.transform, false);
+			bigParticle.transform.localScale = new Vector3(0.035f, 0.035f, 0.035f);
 		}
 
 		transform.Translate(0f, 0.75f, 0f);

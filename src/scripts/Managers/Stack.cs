@@ -169,17 +169,17 @@ public class Stack : MonoBehaviour {
 
 		GameObject effect = Instantiate(comboEffect, Vector3.zero, Quaternion.identity);
 		effect.transform.position = new Vector3(0f, box.transform.position.y, 0f);
-		ParticleFx paart = effect.GetComponent<ParticleFx>();
+		ParticleFx particleFx = effect.GetComponent<ParticleFx>();
 
 		if (success == ComboTracker.Success.PERFECT) {
 
 			if (GameData.Statistics.Round.Combo >= 5) {
-				paart.addParticles(ParticleFx.WinType.Big);
+				particleFx.addParticles(ParticleFx.WinType.Big);
 			} else {
-				paart.addParticles(ParticleFx.WinType.Medium);
+				particleFx.addParticles(ParticleFx.WinType.Medium);
 			}
 		} else {
-			paart.addParticles(ParticleFx.WinType.Small);
+			particleFx.addParticles(ParticleFx.WinType.Small);
 		}
 	}
 }
