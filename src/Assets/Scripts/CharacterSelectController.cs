@@ -25,7 +25,7 @@ public class CharacterSelectController : MonoBehaviour {
         lastPosition = origo.y;
     }
 
-    private Vector3 setNewPostion(Vector3 pos) {
+    private Vector3 setNewPosition(Vector3 pos) {
         Vector3 newPos = pos;
         newPos.y = Mathf.Clamp(newPos.y, -960, 6700);
         characterListRect.localPosition = newPos;
@@ -37,7 +37,7 @@ public class CharacterSelectController : MonoBehaviour {
         if (page.Page == MenuPageSwitch.Pages.CHARACTER && drag.Drag) {
 			dragged = DragState.DRAG;
 
-            Vector3 newPos = setNewPostion(new Vector3(characterListRect.localPosition.x, origo.y + drag.DragVector.y * 1920, 0));
+            Vector3 newPos = setNewPosition(new Vector3(characterListRect.localPosition.x, origo.y + drag.DragVector.y * 1920, 0));
             dragSpeed = newPos.y - lastPosition;
             dragSpeedDelta = Time.deltaTime;
             lastPosition = newPos.y;
@@ -51,7 +51,7 @@ public class CharacterSelectController : MonoBehaviour {
         if (dragged == DragState.SLIDE) {
             dragSpeed *= 0.95f;
             float actWay = dragSpeed / dragSpeedDelta * Time.deltaTime;
-            origo = setNewPostion(new Vector3(origo.x, origo.y + actWay, 0));
+            origo = setNewPosition(new Vector3(origo.x, origo.y + actWay, 0));
         }
 
         if (!selected) {

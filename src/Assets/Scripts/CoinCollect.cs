@@ -24,8 +24,8 @@ public class CoinCollect : MonoBehaviour {
     {
         audioSource = GetComponent<AudioSource>();
         soundFxHandler = GetComponent<SoundFxHandler>();
-        string[] audiostings = { "coin_success3", "coin_failure2" };
-        foreach (string a in audiostings)
+        string[] audioNames = { "coin_success3", "coin_failure2" };
+        foreach (string a in audioNames)
         {
             AudioClip audio = Resources.Load<AudioClip>("Sounds/" + a);
             audios.Add(audio);

@@ -9,7 +9,7 @@ public class MusicHandler : MonoBehaviour {
 	public AudioClip menuMusic;
 	public AudioClip gameMusic;
 
-	private void SceneChanged(Scene scn, LoadSceneMode lcm) {
+	private void SceneChanged(Scene scene, LoadSceneMode mode) {
 		if (audioSource != null)
 		if (audioSource.clip != menuMusic) {
 			PlayTrack(menuMusic);

@@ -13,10 +13,10 @@ public class Spawner : MonoBehaviour {
 
 	public bool spawnCoins;
 	public int spawnCoinRate = 0;
-	private bool spwn = false;
+	private bool spawning = false;
 	IEnumerator spawnJob;
 
-	private bool spwnIntroBox = true;
+	private bool spawnIntroBox = true;
 
 	private Vector2 lastTimers = new Vector2Int(0, 0);
 
@@ -36,14 +36,14 @@ public class Spawner : MonoBehaviour {
 	public void StartSpawn(int count) {
 		numBoxes = count;
 
-		spwn = true;
-		spwnIntroBox = true;
+		spawning = true;
+		spawnIntroBox = true;
 
 		StartCoroutine(spawnJob);
 	}
 
 	public void StopSpawn() {
-		spwn = false;
+		spawning = false;
 		StopCoroutine(spawnJob);
 
 		Box[] boxes = GameObject.FindObjectsOfType<Box>();
@@ -54,8 +54,8 @@ public class Spawner : MonoBehaviour {
 	}
 
 	private Vector2 CalculateSpawnTimeNotes() {
-		if (spwnIntroBox) {
-			spwnIntroBox = false;
+		if (spawnIntroBox) {
+			spawnIntroBox = false;
 			
 			return new Vector2(2.0f, 1.4f);
 		}
@@ -108,8 +108,8 @@ public class Spawner : MonoBehaviour {
 	private enum JumpTimer { FAST, SLOW, WAIT, PERFECT };
 
 	private Vector2 CalculateSpawnTimeTimer() {
-		if (spwnIntroBox) {
-			spwnIntroBox = false;
+		if (spawnIntroBox) {
+			spawnIntroBox = false;
 
 			return new Vector2(0.5f, 1.4f);
 		}
@@ -188,7 +188,7 @@ public class Spawner : MonoBehaviour {
 	}
 
 	private IEnumerator Spawn() {
-		while (spwn == true) {
+		while (spawning == true) {
 			Vector2 nextTimers = CalculateSpawnTimeTimer();
 			float wait = nextTimers[0];
 			float journeyTime = nextTimers[1];

@@ -27,7 +27,7 @@ public class MenuController : MonoBehaviour {
     float currentRetry = -1;
     public GameObject storeView;
 
-    private MenuStatus menuSts = MenuStatus.menu;
+    private MenuStatus menuStatus = MenuStatus.menu;
 
     private AudioSource audioSource;
     private SoundFxHandler soundFxHandler;
@@ -100,7 +100,7 @@ public class MenuController : MonoBehaviour {
             menuButtons.SetActive(false);
 
 
-        menuSts = MenuStatus.game;
+        menuStatus = MenuStatus.game;
         HideStore();
         HideAchievements();
 
@@ -147,7 +147,7 @@ public class MenuController : MonoBehaviour {
         {
             HideRetry();
             adHandler.ShowRewardedAd(RetryAdWatched);
-            menuSts = MenuStatus.rewardAd;
+            menuStatus = MenuStatus.rewardAd;
         }
     }
 
@@ -156,7 +156,7 @@ public class MenuController : MonoBehaviour {
         if (adHandler.CanShowAd())
         {
             adHandler.ShowRewardedAd(ForcedAdWatched);
-            menuSts = MenuStatus.forceAd;
+            menuStatus = MenuStatus.forceAd;
         }
     }
 
@@ -181,7 +181,7 @@ public class MenuController : MonoBehaviour {
     public void ShowRetry()
     {
         retryBtn.SetActive(true);
-        menuSts = MenuStatus.retry;
+        menuStatus = MenuStatus.retry;
         currentRetry = retryTimer;
 
     }
@@ -201,7 +201,7 @@ public class MenuController : MonoBehaviour {
         HideRetry();
         ShowMenu();
         ResetGameEvent();
-        menuSts = MenuStatus.menu;
+        menuStatus = MenuStatus.menu;
         currentRetry = -1;
 
     }
@@ -281,7 +281,7 @@ public class MenuController : MonoBehaviour {
         }
         else
         {
-            if (menuSts == MenuStatus.retry)
+            if (menuStatus == MenuStatus.retry)
             {
 
                 EndRound();
@@ -292,7 +292,7 @@ public class MenuController : MonoBehaviour {
 
     public bool IsInMainMenu()
     {
-        return (menuSts == MenuStatus.menu);
+        return (menuStatus == MenuStatus.menu);
     }
 
     public void RateUs()
