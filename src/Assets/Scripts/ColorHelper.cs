@@ -32,8 +32,6 @@ public class ColorHelper {
 
 	public static float TimeToHue(float time)
 	{
-        float value = time * 0.05f + 0.65f;
-
-		return value;
+        return time * 0.05f + 0.65f;
 	}
 }

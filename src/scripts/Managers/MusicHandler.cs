@@ -37,7 +37,7 @@ public class MusicHandler : MonoBehaviour {
 		PlayerPrefs.SetInt("SoundEnabled", soundFxEnabled ? 1 : 0);
 		PlayerPrefs.Save();
 
-		SoundFxHandler[] sh = (SoundFxHandler[])FindObjectsOfType(typeof(SoundFxHandler));
+		SoundFxHandler[] sh = FindObjectsOfType<SoundFxHandler>();
 
 		foreach (SoundFxHandler obj in sh) {
 			obj.SoundFXEnabled = soundFxEnabled;
@@ -62,8 +62,8 @@ public class MusicHandler : MonoBehaviour {
 			mhInstance = this;
 			DontDestroyOnLoad(gameObject);
 			audioSource = GetComponent<AudioSource>();
-			musicEnabled = PlayerPrefs.GetInt("MusicEnabled", 1) == 0 ? false : true;
-			soundFxEnabled = PlayerPrefs.GetInt("SoundEnabled", 1) == 0 ? false : true;
+			musicEnabled = PlayerPrefs.GetInt("MusicEnabled", 1) != 0;
+			soundFxEnabled = PlayerPrefs.GetInt("SoundEnabled", 1) != 0;
 			audioSource.enabled = musicEnabled;
 		} else {
 			DestroyImmediate(gameObject);

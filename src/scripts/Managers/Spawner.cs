@@ -18,7 +18,7 @@ public class Spawner : MonoBehaviour {
 
 	private bool spawnIntroBox = true;
 
-	private Vector2 lastTimers = new Vector2Int(0, 0);
+	private Vector2 lastTimers = Vector2.zero;
 
 	private List<int> currentMetre = new List<int>();
 	private List<int> savedMetre = new List<int>();
@@ -142,9 +142,7 @@ public class Spawner : MonoBehaviour {
 		}
 
 		float randomMax = Mathf.Lerp(1.0f, 0.6f, normalizedBoxNum);
-		Vector2 arg = new Vector2(randomMax, 1.4f);
-
-		float journeyTime = UnityEngine.Random.Range(arg[0], arg[1]);
+		float journeyTime = UnityEngine.Random.Range(randomMax, 1.4f);
 
 		float wait = spawnTime
 			- journeyTime * 9f / 10f

@@ -6,16 +6,16 @@ public class MenuPageSwitch : MonoBehaviour {
 
     public enum Pages { MAIN,CHARACTER,OPTIONS};
 
-    int pageNum = (int)Pages.CHARACTER;
-    int referencePageNum = (int)Pages.CHARACTER;
-    int lastPageNum = ((int)Pages.OPTIONS);
+    int pageNum = 1;
+    int referencePageNum = 1;
+    int lastPageNum = 2;
 
     public Pages Page
         {
         get
         {
             return
-                (Pages)(pageNum==2?(int)Pages.CHARACTER:pageNum==1?(int)Pages.MAIN:(int)Pages.OPTIONS);
+                pageNum==2?Pages.CHARACTER:pageNum==1?Pages.MAIN:Pages.OPTIONS;
         }
     }
     RectTransform rt;
@@ -41,7 +41,7 @@ public class MenuPageSwitch : MonoBehaviour {
           
 
             float scrollSpeed = 1.0f;
-            if ((pageNum == (int)Pages.MAIN && drag.DragVector.x < 0)
+            if ((pageNum == 0 && drag.DragVector.x < 0)
              || (pageNum == lastPageNum && drag.DragVector.x > 0))
             {
                 scrollSpeed = 5.0f;
@@ -76,12 +76,12 @@ public class MenuPageSwitch : MonoBehaviour {
 
     public void MoveLeft()
         {
-        pageNum = Mathf.Clamp(pageNum - 1, (int)Pages.MAIN, lastPageNum);
+        pageNum = Mathf.Clamp(pageNum - 1, 0, lastPageNum);
     }
 
     public void MoveRight()
     {
-        pageNum = Mathf.Clamp(pageNum + 1, (int)Pages.MAIN, lastPageNum);
+        pageNum = Mathf.Clamp(pageNum + 1, 0, lastPageNum);
     }
 
     public float PagePosition()
