@@ -179,17 +179,17 @@ public class Character : MonoBehaviour {
                         boxColliders.Add(bcoin);
                     }
 
-                    Collider[] boxes = Physics.OverlapBox(transform.position + Vector3.up, new Vector3(1, 1, 1), Quaternion.identity, LayerMask.GetMask("coin"));
-                    List<BoxCollider> boxColliders2 = new List<BoxCollider>();
-                    foreach (Collider collider2 in boxes)
+                    Collider[] touchedCoins = Physics.OverlapBox(transform.position + Vector3.up, new Vector3(1, 1, 1), Quaternion.identity, LayerMask.GetMask("coin"));
+                    List<BoxCollider> touchedColliders = new List<BoxCollider>();
+                    foreach (Collider collider2 in touchedCoins)
                     {
                         BoxCollider bcoin = collider2.GetComponent<BoxCollider>();
-                        boxColliders2.Add(bcoin);
+                        touchedColliders.Add(bcoin);
                     }
 
                     foreach (BoxCollider boxCollider in boxColliders)
                     {
-                        if (boxColliders2.Contains(boxCollider))
+                        if (touchedColliders.Contains(boxCollider))
                         {
                             boxCollider.gameObject.layer = 0;
                             boxCollider.transform.parent.GetComponent<CoinCollect>().Collect(true, this.transform);
